@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Veiculos.Shared.DataTemplates
+{
+	public partial class CampoLinhaUnicaPagaVencidaColorTemplate : Grid
+	{
+		/// <summary>
+		/// Unlike CampoLinhaDuplaTemplate, this row has no XamlCompilation attribute; its layout
+		/// loads at runtime.
+		/// </summary>
+		public CampoLinhaUnicaPagaVencidaColorTemplate ()
+		{
+			InitializeComponent ();
+		}
+	}
+}

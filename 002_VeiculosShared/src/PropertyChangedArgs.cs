@@ -1,0 +1,37 @@
+using System.ComponentModel;
+
+namespace Veiculos.Shared
+{
+    /// <summary>
+    /// Cached event args, so each raise reuses one instance instead of allocating a new one.
+    /// Bindings match the string, not the field name, so the string must equal the property name
+    /// exactly. Several classes share entries such as IsBusy and Placa.
+    /// </summary>
+    internal static class PropertyChangedArgs
+    {
+        public static readonly PropertyChangedEventArgs NovaVersaoText = new PropertyChangedEventArgs("NovaVersaoText");
+        public static readonly PropertyChangedEventArgs Favoritos = new PropertyChangedEventArgs("Favoritos");
+        public static readonly PropertyChangedEventArgs EmptyMessage = new PropertyChangedEventArgs("EmptyMessage");
+        public static readonly PropertyChangedEventArgs ResetCommand = new PropertyChangedEventArgs("ResetCommand");
+        public static readonly PropertyChangedEventArgs Placa = new PropertyChangedEventArgs("Placa");
+        public static readonly PropertyChangedEventArgs ViewSelecaoPlacasVisible = new PropertyChangedEventArgs("ViewSelecaoPlacasVisible");
+        public static readonly PropertyChangedEventArgs Campos = new PropertyChangedEventArgs("Campos");
+        public static readonly PropertyChangedEventArgs Favorito = new PropertyChangedEventArgs("Favorito");
+        public static readonly PropertyChangedEventArgs IsBusy = new PropertyChangedEventArgs("IsBusy");
+        public static readonly PropertyChangedEventArgs BusyMessage = new PropertyChangedEventArgs("BusyMessage");
+        public static readonly PropertyChangedEventArgs PlacaLetras = new PropertyChangedEventArgs("PlacaLetras");
+        public static readonly PropertyChangedEventArgs PlacaFormatada = new PropertyChangedEventArgs("PlacaFormatada");
+        public static readonly PropertyChangedEventArgs PlacaNumeros = new PropertyChangedEventArgs("PlacaNumeros");
+        /// <summary>
+        /// The field names differ from their strings here: Level1..Level3 and Number1..Number4
+        /// announce the Placa properties L1..L3 and N1..N4.
+        /// </summary>
+        public static readonly PropertyChangedEventArgs Level1 = new PropertyChangedEventArgs("L1");
+        public static readonly PropertyChangedEventArgs Level2 = new PropertyChangedEventArgs("L2");
+        public static readonly PropertyChangedEventArgs Level3 = new PropertyChangedEventArgs("L3");
+        public static readonly PropertyChangedEventArgs Number1 = new PropertyChangedEventArgs("N1");
+        public static readonly PropertyChangedEventArgs Number2 = new PropertyChangedEventArgs("N2");
+        public static readonly PropertyChangedEventArgs Number3 = new PropertyChangedEventArgs("N3");
+        public static readonly PropertyChangedEventArgs Number4 = new PropertyChangedEventArgs("N4");
+    }
+}
