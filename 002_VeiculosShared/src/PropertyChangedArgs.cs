@@ -22,6 +22,11 @@ namespace Veiculos.Shared
         public static readonly PropertyChangedEventArgs PlacaLetras = new PropertyChangedEventArgs("PlacaLetras");
         public static readonly PropertyChangedEventArgs PlacaFormatada = new PropertyChangedEventArgs("PlacaFormatada");
         public static readonly PropertyChangedEventArgs PlacaNumeros = new PropertyChangedEventArgs("PlacaNumeros");
+        public static readonly PropertyChangedEventArgs TipoConsulta = new PropertyChangedEventArgs("TipoConsulta");
+        public static readonly PropertyChangedEventArgs Renavam = new PropertyChangedEventArgs("Renavam");
+        public static readonly PropertyChangedEventArgs Documento = new PropertyChangedEventArgs("Documento");
+        public static readonly PropertyChangedEventArgs CaptchaImage = new PropertyChangedEventArgs("CaptchaImage");
+        public static readonly PropertyChangedEventArgs CaptchaTexto = new PropertyChangedEventArgs("CaptchaTexto");
         /// <summary>
         /// The field names differ from their strings here: Level1..Level3 and Number1..Number4
         /// announce the Placa properties L1..L3 and N1..N4.

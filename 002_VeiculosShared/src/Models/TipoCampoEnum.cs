@@ -14,6 +14,13 @@ namespace Veiculos.Shared.Models
         CampoLinhaUnicaSimVermelho,
         CampoLinhaUnicaValorNegativoVermelho,
         CampoLinhaUnicaPagaVencidaColor,
-        DataConsulta = 99
+        DataConsulta = 99,
+        // The names the result builders use for the same kinds.
+        Titulo = Grupo,
+        TituloAssunto = SubGrupoN1,
+        Subtitulo = SubGrupoN2,
+        Texto = CampoLinhaUnica,
+        TextoLongo = CampoLinhaDupla,
+        Moeda = CampoLinhaUnicaValorNegativoVermelho
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Veiculos.RJ.Extensions;
+using Veiculos.Shared.Extensions;
 using Veiculos.RJ.Models;
 using Veiculos.Shared.Models;
 
