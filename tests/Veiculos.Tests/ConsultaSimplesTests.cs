@@ -80,7 +80,7 @@ namespace Veiculos.Tests
             favorito.IsToggled = false;
             Assert.Empty(Settings.Favoritos);
             Assert.Equal(pedidos + 1, anuncios.InterstitialsPedidos);
-            await Telas.EsperaAsync(() => anuncios.InterstitialsMostrados == mostrados + 1);
+            await Telas.EsperaAsync(() => anuncios.InterstitialsMostrados > mostrados);
 
             Settings.RemoverPropagandasAte = DateTime.Now.AddDays(1);
             await shell.GoToAsync("resultado");

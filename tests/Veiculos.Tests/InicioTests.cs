@@ -24,7 +24,7 @@ namespace Veiculos.Tests
             Assert.Equal(new[] { "ATUALIZAÇÃO", "CONSULTA", "FAVORITOS" }, shell.Items.Select(i => i.Title));
             Assert.Equal("v" + typeof(Veiculos.RJ.App).Assembly.GetName().Version.ToString(3), shell.Versao);
             await Telas.EsperaPaginaAsync<PlacaPage>(shell);
-            Assert.Empty(Telas.Alertas);
+            Assert.Empty(Telas.Titulos());
         }
 
         [Fact]
@@ -38,7 +38,7 @@ namespace Veiculos.Tests
 
             await Telas.EsperaAsync(() => CrossLatestVersion.Current.LojaAberta == lojaAberta + 1);
             Assert.Equal("ATUALIZAÇÃO DISPONÍVEL", viewModel.NovaVersaoText);
-            Assert.Equal(new[] { "Nova versão" }, Telas.Alertas);
+            Assert.Equal(new[] { "Nova versão" }, Telas.Titulos());
             Assert.IsType<AtualizacaoPage>(shell.CurrentPage);
         }
 
@@ -49,7 +49,7 @@ namespace Veiculos.Tests
             var shell = Telas.Inicia();
 
             await Telas.EsperaPaginaAsync<PlacaPage>(shell);
-            Assert.Equal(new[] { "Oops!" }, Telas.Alertas);
+            Assert.Equal(new[] { "Oops!" }, Telas.Titulos());
         }
     }
 }

@@ -9,6 +9,7 @@ using Veiculos.RJ;
 using Veiculos.Shared;
 using Veiculos.Shared.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,7 +21,7 @@ namespace Veiculos.Tests
     /// </summary>
     public static class Telas
     {
-        public static List<string> Alertas { get; } = new List<string>();
+        public static List<AlertArguments> Alertas { get; } = new List<AlertArguments>();
 
         public static Servidor Servicos { get; } = new Servidor();
 
@@ -50,9 +51,15 @@ namespace Veiculos.Tests
         public static void Responde(string aceite) => Aparelho.Resposta = alerta =>
         {
             lock (Alertas)
-                Alertas.Add(alerta.Title);
+                Alertas.Add(alerta);
             return alerta.Accept == aceite;
         };
+
+        public static string[] Titulos()
+        {
+            lock (Alertas)
+                return Alertas.Select(a => a.Title).ToArray();
+        }
 
         public static async Task EsperaAsync(Func<bool> condicao)
         {

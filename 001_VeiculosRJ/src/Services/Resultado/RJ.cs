@@ -64,8 +64,8 @@ namespace Veiculos.RJ.Services.Resultado
             var x = 1000;
             var campos = new List<Campo>();
             // When the page says there are no fines, both sections are still written, each with
-            // the RENAVAM in the message.
-            if (pagina.Contains("Não há multa para o renavam"))
+            // the RENAVAM in the message. The page's spaces arrive as U+00A0 (&nbsp;).
+            if (pagina.Replace('\u00A0', ' ').Contains("Não há multa para o renavam"))
             {
                 campos.Add(new Campo(++x, 2, null, "AUTUAÇÕES", TipoCampoEnum.Titulo, false));
                 campos.Add(new Campo(++x, 2, null, "NENHUM DÉBITO ENCONTRADO PARA O RENAVAM " + renavam, TipoCampoEnum.TextoLongo, true));
