@@ -21,6 +21,7 @@ namespace Veiculos.RJ.ViewModels
         public event PropertyChangedEventHandler PropertyChanged;
 
         private readonly CookieSession sessao = new CookieSession(Cliente(Parametros.UrlIpva));
+        private readonly IFlurlClient dividaAtivaCliente = Cliente(Parametros.UrlDividaAtiva);
 
         #region Properties
 
@@ -126,7 +127,7 @@ namespace Veiculos.RJ.ViewModels
                 paginasIpva += await (await ChamaAsync(sessao.Request("exercicio").SetQueryParam("ano", exercicio.Groups["ano"].Value).GetAsync())).GetStringAsync();
             }
 
-            var dividaAtiva = await (await ChamaAsync(Cliente(Parametros.UrlDividaAtiva).Request().SetQueryParam("renavam", Renavam).GetAsync())).GetStringAsync();
+            var dividaAtiva = await (await ChamaAsync(dividaAtivaCliente.Request().SetQueryParam("renavam", Renavam).GetAsync())).GetStringAsync();
 
             var resultado = Settings.Resultado;
             resultado.AddRange(Services.Resultado.RJ.MontaResultadoConsultaIpva(paginasIpva));
