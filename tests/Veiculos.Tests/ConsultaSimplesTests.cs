@@ -6,6 +6,7 @@ using Veiculos.RJ.ViewModels;
 using Veiculos.RJ.Views;
 using Veiculos.Shared.Extensions;
 using Veiculos.Shared.Helpers;
+using Veiculos.Shared.Models;
 using Veiculos.Shared.ViewModels;
 using Veiculos.Shared.Views;
 using Xam.Plugin.WebView.Abstractions;
@@ -47,6 +48,7 @@ namespace Veiculos.Tests
         public async Task SimpleLookupShowsTheBasicDataAndKeepsTheVehicle()
         {
             var shell = await Telas.IniciaNaConsultaAsync();
+            Settings.Veiculo = new Veiculo { Placa = "XYZ-9999", Cor = "AZUL" };
 
             var resultado = (ResultadoPage)await ConsultaAsync(shell, "simples");
 
@@ -92,10 +94,11 @@ namespace Veiculos.Tests
         public async Task CompleteLookupGoesOnToIpva()
         {
             var shell = await Telas.IniciaNaConsultaAsync();
+            Settings.Veiculo = new Veiculo { Placa = "ABC-1D23", Renavam = "00123456789" };
 
             var ipva = await ConsultaAsync(shell, "completa");
 
-            Assert.Equal("ABC-1D23", ((IpvaViewModel)ipva.BindingContext).Placa);
+            Assert.Equal(("ABC-1D23", "00123456789"), (((IpvaViewModel)ipva.BindingContext).Placa, ((IpvaViewModel)ipva.BindingContext).Renavam));
         }
 
         [Fact]

@@ -73,6 +73,9 @@ namespace Veiculos.Tests
             var outroVeiculo = HtmlEntity.DeEntitize(CharConvert(Multa("E003", "00/00/0000", "XYZ9999")));
             var erro = Assert.Throws<ApplicationException>(() => ResultadoRJ.MontaResultadoConsultaMultasEAutuacoes("ABC-1D23", "00123456789", outroVeiculo));
             Assert.Equal("RENAVAM não pertence a este veículo.", erro.Message);
+            var outraMensagem = HtmlEntity.DeEntitize(CharConvert("<div id=\"caixaTabela\"><p>CPF/CNPJ não confere.</p></div>"));
+            erro = Assert.Throws<ApplicationException>(() => ResultadoRJ.MontaResultadoConsultaMultasEAutuacoes("ABC-1D23", "00123456789", outraMensagem));
+            Assert.Equal("Não foi possível executar a consulta de multas.", erro.Message);
 
             var localEmDuasLinhas = HtmlEntity.DeEntitize(CharConvert(Multa("B123456", "00/00/0000", "ABC1D23").Replace("Av.  Brasil,   500", "Rua  da Assembléia,\n 10")));
             Assert.Equal("RUA DA ASSEMBLÉIA, 10", ResultadoRJ.MontaResultadoConsultaMultasEAutuacoes("ABC-1D23", "00123456789", localEmDuasLinhas)[4].Valor);

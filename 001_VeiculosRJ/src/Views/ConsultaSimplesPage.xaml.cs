@@ -25,8 +25,9 @@ namespace Veiculos.RJ.Views {
         });
         var result = Services.Resultado.RJ.MontaResultadoConsultaSimples(HtmlEntity.DeEntitize(str));
         result.Veiculo.Placa = viewModel.Placa;
-        // A vehicle that is already stored is kept; only the result fields are always replaced.
-        if (Settings.Veiculo == null) {
+        // A vehicle already stored for this plate (a favourite's) is kept; only the result fields are
+        // always replaced.
+        if (Settings.Veiculo?.Placa != result.Veiculo.Placa) {
           Settings.Veiculo = result.Veiculo;
         }
         Settings.Resultado = result.Campos;

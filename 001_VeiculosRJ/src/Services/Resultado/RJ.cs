@@ -100,6 +100,9 @@ namespace Veiculos.RJ.Services.Resultado
                     multas.Add(multa);
                 }
 
+                // A page with neither the no-fines message nor a fine table has nothing to show.
+                if (multas.Count == 0) throw new ApplicationException("Não foi possível executar a consulta de multas.");
+
                 // Only the first fine's plate is checked, against the given plate with hyphens
                 // removed. For example, "ABC-1234" is compared as "ABC1234". A mismatch throws,
                 // and none of the fine fields are returned.
