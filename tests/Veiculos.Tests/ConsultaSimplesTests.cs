@@ -96,9 +96,9 @@ namespace Veiculos.Tests
             var shell = await Telas.IniciaNaConsultaAsync();
             Settings.Veiculo = new Veiculo { Placa = "ABC-1D23", Renavam = "00123456789" };
 
-            var ipva = await ConsultaAsync(shell, "completa");
+            var ipva = (IpvaViewModel)(await ConsultaAsync(shell, "completa")).BindingContext;
 
-            Assert.Equal(("ABC-1D23", "00123456789"), (((IpvaViewModel)ipva.BindingContext).Placa, ((IpvaViewModel)ipva.BindingContext).Renavam));
+            Assert.Equal(("ABC-1D23", "00123456789"), (ipva.Placa, ipva.Renavam));
         }
 
         [Fact]
