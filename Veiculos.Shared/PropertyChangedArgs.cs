@@ -27,16 +27,12 @@ namespace Veiculos.Shared
         public static readonly PropertyChangedEventArgs Documento = new PropertyChangedEventArgs("Documento");
         public static readonly PropertyChangedEventArgs CaptchaImage = new PropertyChangedEventArgs("CaptchaImage");
         public static readonly PropertyChangedEventArgs CaptchaTexto = new PropertyChangedEventArgs("CaptchaTexto");
-        /// <summary>
-        /// The field names differ from their strings here: Level1..Level3 and Number1..Number4
-        /// announce the Placa properties L1..L3 and N1..N4.
-        /// </summary>
-        public static readonly PropertyChangedEventArgs Level1 = new PropertyChangedEventArgs("L1");
-        public static readonly PropertyChangedEventArgs Level2 = new PropertyChangedEventArgs("L2");
-        public static readonly PropertyChangedEventArgs Level3 = new PropertyChangedEventArgs("L3");
-        public static readonly PropertyChangedEventArgs Number1 = new PropertyChangedEventArgs("N1");
-        public static readonly PropertyChangedEventArgs Number2 = new PropertyChangedEventArgs("N2");
-        public static readonly PropertyChangedEventArgs Number3 = new PropertyChangedEventArgs("N3");
-        public static readonly PropertyChangedEventArgs Number4 = new PropertyChangedEventArgs("N4");
+        public static readonly PropertyChangedEventArgs L1 = new PropertyChangedEventArgs("L1");
+        public static readonly PropertyChangedEventArgs L2 = new PropertyChangedEventArgs("L2");
+        public static readonly PropertyChangedEventArgs L3 = new PropertyChangedEventArgs("L3");
+        public static readonly PropertyChangedEventArgs N1 = new PropertyChangedEventArgs("N1");
+        public static readonly PropertyChangedEventArgs N2 = new PropertyChangedEventArgs("N2");
+        public static readonly PropertyChangedEventArgs N3 = new PropertyChangedEventArgs("N3");
+        public static readonly PropertyChangedEventArgs N4 = new PropertyChangedEventArgs("N4");
     }
 }

@@ -26,7 +26,7 @@ namespace Veiculos.Shared.Models
                 // too. The other six setters follow the same pattern.
                 RaisePropertyChanged(PropertyChangedArgs.PlacaLetras);
                 RaisePropertyChanged(PropertyChangedArgs.PlacaFormatada);
-                RaisePropertyChanged(PropertyChangedArgs.Level1);
+                RaisePropertyChanged(PropertyChangedArgs.L1);
             }
         }
 
@@ -42,7 +42,7 @@ namespace Veiculos.Shared.Models
                 l2 = value;
                 RaisePropertyChanged(PropertyChangedArgs.PlacaLetras);
                 RaisePropertyChanged(PropertyChangedArgs.PlacaFormatada);
-                RaisePropertyChanged(PropertyChangedArgs.Level2);
+                RaisePropertyChanged(PropertyChangedArgs.L2);
             }
         }
 
@@ -58,7 +58,7 @@ namespace Veiculos.Shared.Models
                 l3 = value;
                 RaisePropertyChanged(PropertyChangedArgs.PlacaLetras);
                 RaisePropertyChanged(PropertyChangedArgs.PlacaFormatada);
-                RaisePropertyChanged(PropertyChangedArgs.Level3);
+                RaisePropertyChanged(PropertyChangedArgs.L3);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Veiculos.Shared.Models
                 n1 = value;
                 RaisePropertyChanged(PropertyChangedArgs.PlacaNumeros);
                 RaisePropertyChanged(PropertyChangedArgs.PlacaFormatada);
-                RaisePropertyChanged(PropertyChangedArgs.Number1);
+                RaisePropertyChanged(PropertyChangedArgs.N1);
             }
         }
 
@@ -122,7 +122,7 @@ namespace Veiculos.Shared.Models
                 n2 = value;
                 RaisePropertyChanged(PropertyChangedArgs.PlacaNumeros);
                 RaisePropertyChanged(PropertyChangedArgs.PlacaFormatada);
-                RaisePropertyChanged(PropertyChangedArgs.Number2);
+                RaisePropertyChanged(PropertyChangedArgs.N2);
             }
         }
 
@@ -138,7 +138,7 @@ namespace Veiculos.Shared.Models
                 n3 = value;
                 RaisePropertyChanged(PropertyChangedArgs.PlacaNumeros);
                 RaisePropertyChanged(PropertyChangedArgs.PlacaFormatada);
-                RaisePropertyChanged(PropertyChangedArgs.Number3);
+                RaisePropertyChanged(PropertyChangedArgs.N3);
             }
         }
 
@@ -154,7 +154,7 @@ namespace Veiculos.Shared.Models
                 n4 = value;
                 RaisePropertyChanged(PropertyChangedArgs.PlacaNumeros);
                 RaisePropertyChanged(PropertyChangedArgs.PlacaFormatada);
-                RaisePropertyChanged(PropertyChangedArgs.Number4);
+                RaisePropertyChanged(PropertyChangedArgs.N4);
             }
         }
 
