@@ -67,7 +67,7 @@ namespace Veiculos.Shared.Views
             if (N4.Text.Length == 1) N4.Unfocus();
         }
 
-        private void Button_Clicked(object sender, EventArgs e)
+        private void PlacasNumericas_Clicked(object sender, EventArgs e)
         {
             // N2 is the only box whose kind changes with the format: a digit for numeric plates, a
             // letter for Mercosul plates. Clearing its effects removes the capitalizing effect the
@@ -80,7 +80,7 @@ namespace Veiculos.Shared.Views
             viewModel.ViewSelecaoPlacasVisible = false;
         }
 
-        private void Button_Clicked_1(object sender, EventArgs e)
+        private void PlacasMercosul_Clicked(object sender, EventArgs e)
         {
             N2.Keyboard = Keyboard.Plain;
             N2.Effects.Add(new Xamarin.Toolkit.Effects.EntryCapitalizeKeyboard());
