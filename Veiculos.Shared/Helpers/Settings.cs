@@ -88,19 +88,19 @@ namespace Veiculos.Shared.Helpers
             }
         }
 
-        public static void AddFavorito(Veiculo denatran)
+        public static void AddFavorito(Veiculo veiculo)
         {
             var veiculos = Favoritos;
 
             // DeleteFavorito removes one match per call and saves, so the list is read again until
             // no entry has this plate. The new entry then goes at the end.
-            while (veiculos.Where(x => x != null).Any(x => x.Placa == denatran.Placa))
+            while (veiculos.Where(x => x != null).Any(x => x.Placa == veiculo.Placa))
             {
-                DeleteFavorito(denatran.Placa);
+                DeleteFavorito(veiculo.Placa);
                 veiculos = Favoritos;
             }
 
-            veiculos.Add(denatran);
+            veiculos.Add(veiculo);
 
             Application.Current.Properties[FavoritosKey] = JsonConvert.SerializeObject(veiculos, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
             Application.Current.SavePropertiesAsync();
