@@ -24,8 +24,7 @@ namespace Veiculos.Shared.Models
             get
             {
                 // Returns the same fixed glyph on every read; it is never serialised.
-                var fa = "\uF154";
-                return fa;
+                return "\uF154";
             }
         }
     }
