@@ -49,11 +49,11 @@ namespace Veiculos.RJ.Views {
     }
 
     private void Webview_OnNavigationCompleted(object sender, string e) {
-      var builder = new System.Text.StringBuilder(934);
+      var builder = new System.Text.StringBuilder();
       // The same script runs after every navigation: before the search it trims the page and fills
       // in the plate, and once the result block exists it hands that block's HTML to the "extract"
       // callback.
-      builder.AppendLine($"if (document.querySelector('#crlv-bkg') == null) {{");
+      builder.AppendLine("if (document.querySelector('#crlv-bkg') == null) {");
       builder.AppendLine("\tdocument.querySelector('#corpo > h1').style.display = 'none';");
       builder.AppendLine("\tdocument.querySelector('#div-instrucoes').style.display = 'none';");
       builder.AppendLine("\tdocument.querySelector('#caixaInformacao').style.display = 'none';");
