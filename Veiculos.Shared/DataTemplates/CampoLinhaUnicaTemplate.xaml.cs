@@ -60,8 +60,8 @@ namespace Veiculos.Shared.DataTemplates {
 				__nameScope = new global::Xamarin.Forms.Internals.NameScope ();
 			global::Xamarin.Forms.Internals.NameScope.SetNameScope (this, __nameScope);
 			// The whole row is disabled, so none of its children accept input.
-			this.SetValue (global::Xamarin.Forms.VisualElement.IsEnabledProperty, (bool)(bool) false);
-			this.SetValue (global::Xamarin.Forms.VisualElement.BackgroundColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.White);
+			this.SetValue (global::Xamarin.Forms.VisualElement.IsEnabledProperty, false);
+			this.SetValue (global::Xamarin.Forms.VisualElement.BackgroundColorProperty, global::Xamarin.Forms.Color.White);
 			// The key must match __staticResource0.Key. It must also be added before the lookup
 			// further down, or that resolution fails.
 			this.Resources.Add ("NotIsNullOrWhiteSpaceConverter", __resourceDictionary);
@@ -92,7 +92,7 @@ namespace Veiculos.Shared.DataTemplates {
 			// The caption's visibility is driven by the same Label property, passed through the
 			// converter registered above.
 			__label0.SetBinding (global::Xamarin.Forms.VisualElement.IsVisibleProperty, __bindingBase1);
-			__label0.SetValue (global::Xamarin.Forms.Label.TextColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.DarkGray);
+			__label0.SetValue (global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.DarkGray);
 			__label0.SetValue (global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness (12, 8, 12, 4));
 			// Neither label sets Grid.Row or Grid.Column, so both sit in row 0, column 0. The
 			// value's End alignment keeps its text to the right.
@@ -102,16 +102,16 @@ namespace Veiculos.Shared.DataTemplates {
 			__label1.SetBinding (global::Xamarin.Forms.Label.TextProperty, __bindingBase2);
 			__label1.SetValue (global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("End"));
 			__label1.SetValue (global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness (12, 8, 12, 4));
-			__label1.SetValue (global::Xamarin.Forms.Label.TextColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.Black);
+			__label1.SetValue (global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.Black);
 			this.Children.Add (__label1);
-			__boxView0.SetValue (global::Xamarin.Forms.VisualElement.HeightRequestProperty, (double)(double) 1);
-			__boxView0.SetValue (global::Xamarin.Forms.Grid.RowProperty, (int)(int) 1);
+			__boxView0.SetValue (global::Xamarin.Forms.VisualElement.HeightRequestProperty, 1.0);
+			__boxView0.SetValue (global::Xamarin.Forms.Grid.RowProperty, 1);
 			__binding3.Path = "ShowDivisor";
 			var __bindingBase3 = ((global::Xamarin.Forms.Xaml.IMarkupExtension<global::Xamarin.Forms.BindingBase>)__binding3).ProvideValue (null);
 			// ShowDivisor must resolve to a bool. Row 1 keeps its fixed height of 1 even when the
 			// divider is hidden.
 			__boxView0.SetBinding (global::Xamarin.Forms.VisualElement.IsVisibleProperty, __bindingBase3);
-			__boxView0.SetValue (global::Xamarin.Forms.BoxView.ColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.LightGray);
+			__boxView0.SetValue (global::Xamarin.Forms.BoxView.ColorProperty, global::Xamarin.Forms.Color.LightGray);
 			__boxView0.SetValue (global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.FillAndExpand);
 			this.Children.Add (__boxView0);
 		}

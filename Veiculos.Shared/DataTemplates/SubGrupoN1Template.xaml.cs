@@ -38,15 +38,15 @@ namespace Veiculos.Shared.DataTemplates {
 				__nameScope = new global::Xamarin.Forms.Internals.NameScope ();
 			global::Xamarin.Forms.Internals.NameScope.SetNameScope (this, __nameScope);
 			// The header is disabled so it takes no input.
-			this.SetValue (global::Xamarin.Forms.VisualElement.IsEnabledProperty, (bool)(bool) false);
-			this.SetValue (global::Xamarin.Forms.VisualElement.BackgroundColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.DarkGray);
+			this.SetValue (global::Xamarin.Forms.VisualElement.IsEnabledProperty, false);
+			this.SetValue (global::Xamarin.Forms.VisualElement.BackgroundColorProperty, global::Xamarin.Forms.Color.DarkGray);
 			__binding0.Path = "Valor";
 			var __bindingBase0 = ((global::Xamarin.Forms.Xaml.IMarkupExtension<global::Xamarin.Forms.BindingBase>)__binding0).ProvideValue (null);
 			__label0.SetBinding (global::Xamarin.Forms.Label.TextProperty, __bindingBase0);
 			__label0.SetValue (global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("End"));
 			// Thickness(12, 4) gives 12 left and right and 4 top and bottom.
 			__label0.SetValue (global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness (12, 4));
-			__label0.SetValue (global::Xamarin.Forms.Label.TextColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.White);
+			__label0.SetValue (global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
 			this.Children.Add (__label0);
 		}
 		

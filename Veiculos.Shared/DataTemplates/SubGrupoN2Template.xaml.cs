@@ -37,8 +37,8 @@ namespace Veiculos.Shared.DataTemplates {
 			if (__nameScope == null)
 				__nameScope = new global::Xamarin.Forms.Internals.NameScope ();
 			global::Xamarin.Forms.Internals.NameScope.SetNameScope (this, __nameScope);
-			this.SetValue (global::Xamarin.Forms.VisualElement.IsEnabledProperty, (bool)(bool) false);
-			this.SetValue (global::Xamarin.Forms.VisualElement.BackgroundColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.DarkGray);
+			this.SetValue (global::Xamarin.Forms.VisualElement.IsEnabledProperty, false);
+			this.SetValue (global::Xamarin.Forms.VisualElement.BackgroundColorProperty, global::Xamarin.Forms.Color.DarkGray);
 			__binding0.Path = "Valor";
 			var __bindingBase0 = ((global::Xamarin.Forms.Xaml.IMarkupExtension<global::Xamarin.Forms.BindingBase>)__binding0).ProvideValue (null);
 			__label0.SetBinding (global::Xamarin.Forms.Label.TextProperty, __bindingBase0);
@@ -46,7 +46,7 @@ namespace Veiculos.Shared.DataTemplates {
 			// Thickness(12, 4) gives 12 left and right and 4 top and bottom, as in
 			// SubGrupoN1Template.
 			__label0.SetValue (global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness (12, 4));
-			__label0.SetValue (global::Xamarin.Forms.Label.TextColorProperty, (global::Xamarin.Forms.Color)global::Xamarin.Forms.Color.Black);
+			__label0.SetValue (global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.Black);
 			// The bold weight and black color are what set this header apart from
 			// SubGrupoN1Template.
 			__label0.SetValue (global::Xamarin.Forms.Label.FontAttributesProperty, new global::Xamarin.Forms.FontAttributesConverter().ConvertFromInvariantString("Bold"));
