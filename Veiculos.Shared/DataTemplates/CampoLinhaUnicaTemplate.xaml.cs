@@ -32,8 +32,8 @@ namespace Veiculos.Shared.DataTemplates {
 			}
 			// This converter instance is stored in Resources and looked up by key for the
 			// caption's visibility binding.
-			var __resourceDictionary = new global::Veiculos.Shared.Converters.NotIsNullOrWhiteSpaceConverter ();
-			global::Xamarin.Forms.Xaml.Diagnostics.VisualDiagnostics.RegisterSourceInfo (__resourceDictionary, new global::System.Uri("DataTemplates\\CampoLinhaUnicaTemplate.xaml;assembly=Veiculos.Shared", global::System.UriKind.Relative), 9, 10);
+			var __notIsNullOrWhiteSpaceConverter0 = new global::Veiculos.Shared.Converters.NotIsNullOrWhiteSpaceConverter ();
+			global::Xamarin.Forms.Xaml.Diagnostics.VisualDiagnostics.RegisterSourceInfo (__notIsNullOrWhiteSpaceConverter0, new global::System.Uri("DataTemplates\\CampoLinhaUnicaTemplate.xaml;assembly=Veiculos.Shared", global::System.UriKind.Relative), 9, 10);
 			var __row0 = new global::Xamarin.Forms.RowDefinition ();
 			global::Xamarin.Forms.Xaml.Diagnostics.VisualDiagnostics.RegisterSourceInfo (__row0, new global::System.Uri("DataTemplates\\CampoLinhaUnicaTemplate.xaml;assembly=Veiculos.Shared", global::System.UriKind.Relative), 12, 10);
 			var __row1 = new global::Xamarin.Forms.RowDefinition ();
@@ -64,7 +64,7 @@ namespace Veiculos.Shared.DataTemplates {
 			this.SetValue (global::Xamarin.Forms.VisualElement.BackgroundColorProperty, global::Xamarin.Forms.Color.White);
 			// The key must match __staticResource0.Key. It must also be added before the lookup
 			// further down, or that resolution fails.
-			this.Resources.Add ("NotIsNullOrWhiteSpaceConverter", __resourceDictionary);
+			this.Resources.Add ("NotIsNullOrWhiteSpaceConverter", __notIsNullOrWhiteSpaceConverter0);
 			this.RowDefinitions.Add (__row0);
 			// "1" parses to an absolute height of 1, which matches the divider's HeightRequest.
 			// Row 0 keeps the default height.
